@@ -5,6 +5,9 @@ using System.Reflection;
 
 namespace OfficeCommon
 {
+    public delegate void UpdateStart();
+    public delegate void UpdateFinish();
+
     /* 
      * Kontroluje UPDATE přidavku na www serveru
      */

@@ -7,10 +7,8 @@ using WebSpis;
 using WebSpis.Api;
 using ServiceStack.Text;
 using System.Windows.Forms;
-using System.Windows;
 using System.Diagnostics;
 using log4net;
-using Common;
 using System.Xml;
 
 namespace OfficeCommon

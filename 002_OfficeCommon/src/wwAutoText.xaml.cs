@@ -16,13 +16,13 @@ namespace OfficeCommon
         public bool ChceZrusit { get; set; }
         public string Hlaseni
         {
-            get { return ""; }
-            set { }
+            get { return tblkHlaseni.Text; }
+            set { tblkHlaseni.Text = value; }
         }
         public int Progress
         {
-            get { return 0; }
-            set { }
+            get { return (int)pbProgress.Value; }
+            set { pbProgress.Value = value; }
         }
     }
 }

@@ -8,7 +8,7 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using System.Xml.Serialization;
+using XmlSerializer = System.Xml.Serialization.XmlSerializer;
 
 namespace OfficeCommon
 {

@@ -19,8 +19,8 @@ namespace OfficeCommon
         /// </summary>
         public Boolean ChceZrusit { get; set; }
 
-        public String Hlaseni { get { return ""; } set { } }
+        public String Hlaseni { get { return tblkHlaseni.Text; } set { tblkHlaseni.Text = value; } }
 
-        public Int32 Progress { get { return 0; } set { } }
+        public Int32 Progress { get { return (Int32)pbProgress.Value; } set { pbProgress.Value = value; } }
     }
 }

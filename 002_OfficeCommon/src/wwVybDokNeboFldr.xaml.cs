@@ -13,6 +13,8 @@ using System.Runtime.CompilerServices;
 
 namespace OfficeCommon
 {
+    public delegate bool BeforeOK();
+
     public partial class wwVybDokNeboFldr : 
         Window
     {
@@ -106,7 +108,7 @@ namespace OfficeCommon
 
         #region Properties
 
-        public string NazevDokumentu { get { return (string)lblNazevDokumentu.Content; } set { lblNazevDokumentu.Content = value; } }
+        public string NazevDokumentu { get { return tbNazevDokumentu.Text; } set { tbNazevDokumentu.Text = value; } }
 
         #endregion
 

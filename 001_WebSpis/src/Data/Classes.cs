@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using WebSpis.Data;
-using Elrizo.Types;
 
 namespace WebSpis.Data {
     #region [WSDD] /WSDirectDocStore

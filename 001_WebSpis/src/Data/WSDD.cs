@@ -245,9 +245,7 @@ namespace WebSpis.Data {
 
     public static string VratWSDDOdkazKonverze(string urlScheme, string urlHost, int urlPort, string appPath, string login, string pwdhash, string certThumbprint, bool kvalifikovanyMusiBytNaKlicence, IEnumerable<int> ids) {
       var host = StringExt.Fmt("{0}://{1}:{2}{3}", urlScheme, urlHost, urlPort, appPath);
-      // The kvalifikovanyMusiBytNaKlicence argument is not passed on; the parameter object is
-      // always built with false.
-      var p = new WSDDFnKonverzeParams(host, login, pwdhash, certThumbprint, false, ids);
+      var p = new WSDDFnKonverzeParams(host, login, pwdhash, certThumbprint, kvalifikovanyMusiBytNaKlicence, ids);
       string odkaz = "wsdd:konv," + p.ToJsvEncForUrl();
       return odkaz;
     }
