@@ -2,14 +2,21 @@
 // api/AddIn2/... routes that the client calls, doing the work on the in-memory state of Store.cs
 // (seeded from data.json, or the file that --data names). Start it on this machine only, e.g.
 //   dotnet run --project stubs/AddInServer -- --urls http://127.0.0.1:5080
+using System.Net;
 using System.Text;
+using System.Xml.Linq;
 using AddInServer;
 using ServiceStack;
 using WebSpis.Api;
+using WebSpis.Tools;
 using Ss = ServiceStack.Text.JsonSerializer;
 
 var builder = WebApplication.CreateBuilder(args);
-builder.Services.ConfigureHttpJsonOptions(o => o.SerializerOptions.PropertyNamingPolicy = null);
+builder.Services.ConfigureHttpJsonOptions(o =>
+{
+    o.SerializerOptions.PropertyNamingPolicy = null;
+    o.SerializerOptions.Converters.Add(new System.Text.Json.Serialization.JsonStringEnumConverter());
+});
 builder.Logging.ClearProviders();
 var app = builder.Build();
 var store = Store.Load(builder.Configuration["data"] ?? Path.Combine(AppContext.BaseDirectory, "data.json"));
@@ -107,5 +114,129 @@ Route("GET", "GetPrilDZBin", (r, u) =>
     return s == null ? Results.NotFound() : Results.Json(new PrilDZBinResp { NazevPrip = s.NazevPrip, SObsah = SBin(s.Obsah) });
 });
 Route("GET", "OdkazyNaZakony", (r, u) => Results.Json(store.OdkazyNaZakony(I(r, "idDoc"))));
+
+// Calendar
+static DateTime Cas(HttpRequest r, string n) => Ss.DeserializeFromString<DateTime>(P(r, n)).ToUniversalTime();
+Route("GET", "Kal", (r, u) =>
+{
+    DateTime od = Cas(r, "sdOd"), @do = Cas(r, "sdDo");
+    return Results.Json(store.Kalendar.Where(k => k.Login == u.Login && k.CasOd < @do && k.CasDo > od).ToList<AddInKalResp>());
+});
+Route("GET", "One", (r, u) => Results.Json<AddInKalResp>(store.Kalendar.First(k => k.Login == u.Login && k.Id == I(r, "id"))));
+Route("GET", "CreateKalendar", (r, u) =>
+    Results.Json(store.NovaSchuzka(u.Login, Cas(r, "sdOd"), Cas(r, "sdDo"), P(r, "predmet"), P(r, "popis"), P(r, "misto"), I(r, "spis")).Id));
+Route("GET", "EditTermLink", (r, u) => Results.Json(P(r, "baseUrl") + "Kalendar/Udalost/" + store.Kalendar.First(k => k.Login == u.Login && k.Id == I(r, "id")).Id));
+
+// E-mail
+Route("GET", "ACSpisu", (r, u) =>
+    Results.Json(store.Spisy.Where(s => s.Nazev.Contains(P(r, "query"), StringComparison.CurrentCultureIgnoreCase)).Select(s => new AddInACResp { Id = s.Id, Nazev = s.Nazev }).ToList()));
+Route("POST", "Post", (r, u) => Results.Json(store.NovyEmail(I(r, "Spis"), P(r, "Predmet"), Bin(r, "SObsah"), u.Login, Cas(r, "SDatum")).Id));
+
+// Timesheet
+Route("GET", "NovyTSLink", (r, u) =>
+{
+    var d = store.ZCesty(Encoding.UTF8.GetString(P(r, "docPath").FromBase64UrlSafe()));
+    return Results.Json(string.Format("{0}Casovky/Novy?od={1:yyyy-MM-ddTHH:mm:ssZ}&do={2:yyyy-MM-ddTHH:mm:ssZ}&idKli={3}&idSpi={4}&idDok={5}",
+        P(r, "baseUrl"), Cas(r, "sdOd"), Cas(r, "sdDo"), d.IdKli, d.IdSpi, d.IdDok));
+});
+
+// Authorised conversion
+Konverze Konv(HttpRequest r, string n) => store.Konverze.First(k => k.Id == I(r, n));
+Route("GET", "KonverzeSeznamCert", (r, u) =>
+{
+    var resp = new KonverzeSeznamCertResp();
+    resp.Certifikaty.AddRange(store.CertPary.Where(c => c.Login == u.Login).Select(c => new KonverzeSeznamCertResp.CertInfo
+    {
+        IdKonverzeCertifikat = c.IdKonverzeCertifikat, KomercniCN = c.KomercniCN, KomercniTP = c.KomercniTP, KvalifikovanyCN = c.KvalifikovanyCN, KvalifikovanyTP = c.KvalifikovanyTP,
+    }));
+    return Results.Json(resp);
+});
+Route("GET", "KonverzeVybCert", (r, u) =>
+{
+    store.CertPary.Add(new CertPar
+    {
+        IdKonverzeCertifikat = store.CertPary.Select(c => c.IdKonverzeCertifikat).DefaultIfEmpty(0).Max() + 1, Login = u.Login, Vydavatel = P(r, "vydavatel"),
+        KvalifikovanyCN = P(r, "kvalifikovanyCN"), KvalifikovanyTP = P(r, "kvalifikovanyTP"), KomercniCN = P(r, "komercniCN"), KomercniTP = P(r, "komercniTP"),
+        CpLogin = P(r, "cpLogin"), CpPwd = P(r, "cpPwd"),
+    });
+    return Results.NoContent();
+});
+Route("GET", "KonverzeNastavCertSkupiny", (r, u) =>
+{
+    Konv(r, "idKonverze").IdKonverzeCertifikat = store.CertPary.First(c => c.Login == u.Login && c.IdKonverzeCertifikat == I(r, "idKonverzeCertifikat")).IdKonverzeCertifikat;
+    return Results.NoContent();
+});
+Route("GET", "KonverzeDotazPrevodDoPdf", (r, u) =>
+{
+    var d = store.Dokumenty.First(x => x.Id == Konv(r, "idKonverze").IdDoc);
+    return Results.Json(new KonverzeELDotazPrevodDoPdfResp
+    {
+        NeniTrebaPrevadet = d.NazevPrip.EndsWith(".pdf", StringComparison.OrdinalIgnoreCase), NazevPrip = d.NazevPrip, SObsah = SBin(store.Posledni(d.Id).Obsah),
+    });
+});
+Route("POST", "KonverzeDokoncenPrevodDoPdf", (r, u) =>
+{
+    Konv(r, "IdKonverze").Pdf = Bin(r, "SObsah");
+    return Results.NoContent();
+});
+Route("GET", "KonverzeStart", (r, u) =>
+{
+    var k = Konv(r, "idKonverze");
+    var par = store.CertPary.FirstOrDefault(c => c.IdKonverzeCertifikat == k.IdKonverzeCertifikat);
+    var pdf = store.PdfKonverze(k);
+    if (k.Konec != null || par == null || pdf == null)
+        return Results.Json(new UrlPozadavekKonverze { Prikaz = UrlPozadavekKonverze.Prikazy.Konec });
+    return Results.Json(new UrlPozadavekKonverze
+    {
+        Url = store.KonverzeUrl + "?konverze=" + k.Id, Metoda = "POST", SPostObsah = SBin(pdf), PostContentType = "application/pdf", Accept = "application/pdf",
+        UserAgent = "WebSpis", SCookies = Ss.SerializeToString(new List<NazevHodnota>()), KomercniCN = par.KomercniCN, KomercniTP = par.KomercniTP,
+    });
+});
+Route("POST", "KonverzeDo", (r, u) =>
+{
+    var k = Konv(r, "IdKonverze");
+    var ok = Enum.Parse<HttpStatusCode>(P(r, "StatusCode")) == HttpStatusCode.OK;
+    if (ok)
+        k.Odpoved = Bin(r, "SObsah");
+    return Results.Json(new UrlPozadavekKonverze
+    {
+        Prikaz = ok ? UrlPozadavekKonverze.Prikazy.KonverzeLE : UrlPozadavekKonverze.Prikazy.Konec, SCookies = P(r, "SCookies"),
+    });
+});
+Route("GET", "KonverzeLE_Priprav", (r, u) =>
+{
+    var k = Konv(r, "idKonverze");
+    var par = store.CertPary.First(c => c.IdKonverzeCertifikat == k.IdKonverzeCertifikat);
+    var xml = new XElement("Konverze", new XAttribute("Id", k.Id), new XElement("HashPdf", VerzeDokHash.VratStringHash(k.Odpoved)));
+    return Results.Json(new KonverzeLEDataProPodepsani
+    {
+        Url = store.KonverzeUrl, KvalifikovanyCN = par.KvalifikovanyCN, KvalifikovanyTP = par.KvalifikovanyTP, SPdf = SBin(k.Odpoved), Xml = xml.ToString(),
+    });
+});
+Route("POST", "KonverzeLE_Dokonci", (r, u) =>
+{
+    var k = Konv(r, "IdKonverze");
+    k.PodepsaneXml = P(r, "Xml");
+    k.PodepsanePdf = Bin(r, "SPdf");
+    k.Konec = "Dokončeno";
+    return Results.NoContent();
+});
+foreach (var nazev in new[] { "KonverzeChyba", "KonverzeNelze" })
+    Route("GET", nazev, (r, u) =>
+    {
+        Konv(r, "idKonverze").Konec = nazev + ": " + P(r, "popis");
+        return Results.NoContent();
+    });
+Route("GET", "PdfPodepsat_Konec", (r, u) =>
+{
+    store.PodpisyDokonceny[store.Dokumenty.First(d => d.Id == I(r, "idDoc")).Id] = DateTime.UtcNow;
+    return Results.NoContent();
+});
+
+Route("GET", "Log", (r, u) =>
+{
+    Console.WriteLine("{0} {1}: {2}", P(r, "level"), P(r, "login"), P(r, "msg"));
+    return Results.NoContent();
+}, prihlaseni: false);
 
 app.Run();

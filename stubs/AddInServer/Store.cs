@@ -23,6 +23,14 @@ public class Verze
 }
 public class Soubor { public string NazevPrip { get; set; } public byte[] Obsah { get; set; } }
 public class DatovaZprava { public int Id { get; set; } public List<Soubor> Prilohy { get; set; } = new(); }
+public class Udalost : AddInKalResp { public string Login { get; set; } }
+public class CertPar : KonverzeSeznamCertResp.CertInfo { public string Login { get; set; } public string Vydavatel { get; set; } public string CpLogin { get; set; } public string CpPwd { get; set; } }
+public class Konverze
+{
+    public int Id { get; set; } public int IdDoc { get; set; } public int IdKonverzeCertifikat { get; set; }
+    public byte[] Pdf { get; set; } public byte[] Odpoved { get; set; } public string PodepsaneXml { get; set; } public byte[] PodepsanePdf { get; set; }
+    public string Konec { get; set; }
+}
 
 public class Store
 {
@@ -34,9 +42,15 @@ public class Store
     public List<Verze> Verze { get; set; } = new();
     public Dictionary<string, Soubor> UpusteneDokumenty { get; set; } = new();
     public List<DatovaZprava> DatoveZpravy { get; set; } = new();
+    public List<Udalost> Kalendar { get; set; } = new();
+    public List<CertPar> CertPary { get; set; } = new();
+    public List<Konverze> Konverze { get; set; } = new();
+    public Dictionary<int, DateTime> PodpisyDokonceny { get; set; } = new();
     public string SbirkaUrl { get; set; }
+    public string KonverzeUrl { get; set; }
 
-    public static Store Load(string path) => JsonSerializer.Deserialize<Store>(File.ReadAllText(path));
+    public static Store Load(string path) =>
+        JsonSerializer.Deserialize<Store>(File.ReadAllText(path), new JsonSerializerOptions { Converters = { new System.Text.Json.Serialization.JsonStringEnumConverter() } });
 
     static int NoveId<T>(IEnumerable<T> l, Func<T, int> id) => l.Select(id).DefaultIfEmpty(0).Max() + 1;
 
@@ -138,6 +152,30 @@ public class Store
         }
         var k = Klienti.FirstOrDefault(x => !string.IsNullOrEmpty(x.ExterniSlozka) && docPath.StartsWith(x.ExterniSlozka, StringComparison.OrdinalIgnoreCase));
         return new AddInKlientSpisSlozkaDokumentZCestyResp { IdKli = k?.Id ?? 0 };
+    }
+
+    public Udalost NovaSchuzka(string login, DateTime od, DateTime @do, string predmet, string popis, string misto, int idSpi)
+    {
+        var u = new Udalost
+        {
+            Id = NoveId(Kalendar, x => x.Id), Login = login, Typ = AddInKalResp.Typy.Schuzka, CasOd = od, CasDo = @do,
+            Predmet = predmet, Popis = popis, Misto = misto, Spis = Spisy.FirstOrDefault(s => s.Id == idSpi)?.Nazev,
+        };
+        Kalendar.Add(u);
+        return u;
+    }
+
+    public Dokument NovyEmail(int idSpi, string predmet, byte[] obsah, string login, DateTime cas)
+    {
+        var s = Spisy.First(x => x.Id == idSpi);
+        return NovyDokument(s.IdKli, s.Id, 0, predmet + ".eml", obsah, login, cas);
+    }
+
+    // The PDF to sign: the converted one, or the document itself when it is a PDF already.
+    public byte[] PdfKonverze(Konverze k)
+    {
+        var d = Dokumenty.First(x => x.Id == k.IdDoc);
+        return k.Pdf ?? (d.NazevPrip.EndsWith(".pdf", StringComparison.OrdinalIgnoreCase) ? Posledni(d.Id).Obsah : null);
     }
 
     // Statute references "§ <paragraph> ... <number>/<year> Sb." in the text of the document's latest version.
