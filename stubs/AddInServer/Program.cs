@@ -239,4 +239,17 @@ Route("GET", "Log", (r, u) =>
     return Results.NoContent();
 }, prihlaseni: false);
 
+// Add-in update
+Route("GET", "VerzeOfficeNoLo", (r, u) =>
+{
+    var v = new Version(store.BalikVerze);
+    return Results.Json(new AddInVerzeResp { Major = v.Major, Minor = v.Minor, Build = v.Build, Revision = v.Revision });
+}, prihlaseni: false);
+Route("GET", "DownloadOfficeNoLo", (r, u) =>
+{
+    if (new Version(I(r, "major"), I(r, "minor"), I(r, "build"), I(r, "revision")) != new Version(store.BalikVerze))
+        return Results.NotFound();
+    return Results.Json(Convert.ToBase64String(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, store.BalikSoubor))));
+}, prihlaseni: false);
+
 app.Run();

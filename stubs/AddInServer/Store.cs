@@ -48,6 +48,8 @@ public class Store
     public Dictionary<int, DateTime> PodpisyDokonceny { get; set; } = new();
     public string SbirkaUrl { get; set; }
     public string KonverzeUrl { get; set; }
+    public string BalikVerze { get; set; }
+    public string BalikSoubor { get; set; }
 
     public static Store Load(string path) =>
         JsonSerializer.Deserialize<Store>(File.ReadAllText(path), new JsonSerializerOptions { Converters = { new System.Text.Json.Serialization.JsonStringEnumConverter() } });

@@ -16,14 +16,24 @@ namespace OfficeCommon.Tests
         public readonly StringBuilder Output = new StringBuilder();
         readonly Process proc;
 
-        public AddInServer()
+        public static string Built(string key)
         {
-            var dll = typeof(AddInServer).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().First(a => a.Key == "AddInServer").Value;
+            return typeof(AddInServer).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().First(a => a.Key == key).Value;
+        }
+
+        public static readonly string SeedData = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Built("AddInServer")), "data.json");
+
+        public AddInServer() : this("")
+        {
+        }
+
+        internal AddInServer(string args)
+        {
             var l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();
             Url = "http://127.0.0.1:" + ((IPEndPoint)l.LocalEndpoint).Port + "/";
             l.Stop();
-            proc = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" --urls " + Url) { UseShellExecute = false, RedirectStandardOutput = true });
+            proc = Process.Start(new ProcessStartInfo("dotnet", "\"" + Built("AddInServer") + "\" --urls " + Url + " " + args) { UseShellExecute = false, RedirectStandardOutput = true });
             proc.OutputDataReceived += (s, e) => { lock (Output) Output.AppendLine(e.Data); };
             proc.BeginOutputReadLine();
             for (var i = 0; i < 200; i++)
