@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace OfficeCommon.Tests
@@ -66,6 +67,24 @@ namespace OfficeCommon.Tests
             Assert.False(LAInfo.Exists(dir));
             TempFilename.Delete(Path.Combine(dir, "x.docx"));
             Assert.False(Directory.Exists(dir));
+        }
+    }
+
+    public class LoggingTests
+    {
+        [Fact]
+        public void LoggerWritesToLog4Net()
+        {
+            var mem = new log4net.Appender.MemoryAppender();
+            log4net.Config.BasicConfigurator.Configure(log4net.LogManager.GetRepository(typeof(Logging).Assembly), mem);
+            var log = Logging.GetLogger(typeof(LoggingTests));
+            var ex = new ApplicationException("chyba");
+            log.Error("nelze uložit", ex);
+            log.Debug("ladění");
+            var ev = mem.GetEvents();
+            Assert.Equal(new[] { "ERROR nelze uložit", "DEBUG ladění" }, ev.Select(e => e.Level + " " + e.RenderedMessage));
+            Assert.Same(ex, ev[0].ExceptionObject);
+            Assert.Equal(typeof(LoggingTests).FullName, ev[0].LoggerName);
         }
     }
 }
