@@ -10,7 +10,7 @@ using Ss = ServiceStack.Text.JsonSerializer;
 
 namespace OfficeCommon.Tests
 {
-    public class DocumentServerTests : IClassFixture<AddInServer>
+    public partial class DocumentServerTests : IClassFixture<AddInServer>
     {
         readonly AddInServer srv;
         readonly WebSpisClient wsc;

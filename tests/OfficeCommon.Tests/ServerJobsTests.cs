@@ -10,17 +10,9 @@ using Ss = ServiceStack.Text.JsonSerializer;
 
 namespace OfficeCommon.Tests
 {
-    public class ServerJobsTests : IClassFixture<AddInServer>
+    // Calendar, e-mail, timesheet, conversion and log, against the same stand-in server.
+    public partial class DocumentServerTests
     {
-        readonly AddInServer srv;
-        readonly WebSpisClient wsc;
-
-        public ServerJobsTests(AddInServer srv)
-        {
-            this.srv = srv;
-            wsc = srv.Client();
-        }
-
         [Fact]
         public void CalendarMeeting()
         {
