@@ -26,6 +26,8 @@ static string P(HttpRequest r, string n) => r.Query.ContainsKey(n) ? r.Query[n].
 static int I(HttpRequest r, string n) => int.Parse(P(r, n));
 static byte[] Bin(HttpRequest r, string n) => Ss.DeserializeFromString<byte[]>(P(r, n));
 static string SBin(byte[] b) => Ss.SerializeToString(b);
+// the document path, which the client sends in base64 for URL
+static string Cesta(HttpRequest r) => Encoding.UTF8.GetString(P(r, "docPath").FromBase64UrlSafe());
 Verze Ver(HttpRequest r, string n) => store.Verze.First(v => v.Id == I(r, n));
 
 // Every route but Log and the add-in download checks the login; an id that isn't there is a 404.
@@ -57,7 +59,7 @@ Route("GET", "Verze", (r, u) => Results.Json(store.VratVerze(I(r, "idDoc")).ToLi
 Route("GET", "GetVerzeBin", (r, u) =>
 {
     var v = Ver(r, "idVer");
-    return Results.Json(new VerzeBinResp { NazevPrip = store.Dokumenty.First(d => d.Id == v.IdDoc).NazevPrip, SObsah = SBin(v.Obsah) });
+    return Results.Json(new VerzeBinResp { NazevPrip = store.Dok(v.IdDoc).NazevPrip, SObsah = SBin(v.Obsah) });
 });
 Route("GET", "GetVerzeInfo", (r, u) => Results.Json(store.VratVerzeInfo(I(r, "idVer"))));
 
@@ -95,7 +97,7 @@ Route("POST", "UlozeniNoveVerze", (r, u) =>
 });
 
 // Paths
-Route("GET", "KlientSpisSlozkaDokumentZCesty", (r, u) => Results.Json(store.ZCesty(Encoding.UTF8.GetString(P(r, "docPath").FromBase64UrlSafe()))));
+Route("GET", "KlientSpisSlozkaDokumentZCesty", (r, u) => Results.Json(store.ZCesty(Cesta(r))));
 Route("GET", "UlozeniExterniSlozkyDok", (r, u) =>
 {
     store.Klienti.First(k => k.Id == I(r, "idKli")).ExterniSlozka = P(r, "slozka");
@@ -135,7 +137,7 @@ Route("POST", "Post", (r, u) => Results.Json(store.NovyEmail(I(r, "Spis"), P(r, 
 // Timesheet
 Route("GET", "NovyTSLink", (r, u) =>
 {
-    var d = store.ZCesty(Encoding.UTF8.GetString(P(r, "docPath").FromBase64UrlSafe()));
+    var d = store.ZCesty(Cesta(r));
     return Results.Json(string.Format("{0}Casovky/Novy?od={1:yyyy-MM-ddTHH:mm:ssZ}&do={2:yyyy-MM-ddTHH:mm:ssZ}&idKli={3}&idSpi={4}&idDok={5}",
         P(r, "baseUrl"), Cas(r, "sdOd"), Cas(r, "sdDo"), d.IdKli, d.IdSpi, d.IdDok));
 });
@@ -168,10 +170,10 @@ Route("GET", "KonverzeNastavCertSkupiny", (r, u) =>
 });
 Route("GET", "KonverzeDotazPrevodDoPdf", (r, u) =>
 {
-    var d = store.Dokumenty.First(x => x.Id == Konv(r, "idKonverze").IdDoc);
+    var d = store.Dok(Konv(r, "idKonverze").IdDoc);
     return Results.Json(new KonverzeELDotazPrevodDoPdfResp
     {
-        NeniTrebaPrevadet = d.NazevPrip.EndsWith(".pdf", StringComparison.OrdinalIgnoreCase), NazevPrip = d.NazevPrip, SObsah = SBin(store.Posledni(d.Id).Obsah),
+        NeniTrebaPrevadet = Store.JePdf(d), NazevPrip = d.NazevPrip, SObsah = SBin(store.Posledni(d.Id).Obsah),
     });
 });
 Route("POST", "KonverzeDokoncenPrevodDoPdf", (r, u) =>
@@ -229,7 +231,7 @@ foreach (var nazev in new[] { "KonverzeChyba", "KonverzeNelze" })
     });
 Route("GET", "PdfPodepsat_Konec", (r, u) =>
 {
-    store.PodpisyDokonceny[store.Dokumenty.First(d => d.Id == I(r, "idDoc")).Id] = DateTime.UtcNow;
+    store.PodpisyDokonceny[store.Dok(I(r, "idDoc")).Id] = DateTime.UtcNow;
     return Results.NoContent();
 });
 

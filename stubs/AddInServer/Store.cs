@@ -79,6 +79,10 @@ public class Store
     public IEnumerable<Dokument> DokumentyV(int idKli, int idSpi, int idSl) =>
         Dokumenty.Where(d => d.IdKli == idKli && d.IdSpi == idSpi && d.IdSl == idSl);
 
+    public Dokument Dok(int idDoc) => Dokumenty.First(x => x.Id == idDoc);
+
+    public static bool JePdf(Dokument d) => d.NazevPrip.EndsWith(".pdf", StringComparison.OrdinalIgnoreCase);
+
     public Verze Posledni(int idDoc) => Verze.Where(v => v.IdDoc == idDoc).OrderBy(v => v.Cislo).LastOrDefault();
 
     public IEnumerable<DocRow> VratDokumenty(int idKli, int idSpi, int idSl) =>
@@ -86,7 +90,7 @@ public class Store
 
     public IEnumerable<VerzeRow> VratVerze(int idDoc)
     {
-        var d = Dokumenty.First(x => x.Id == idDoc);
+        var d = Dok(idDoc);
         return Verze.Where(v => v.IdDoc == idDoc).OrderBy(v => v.Cislo).Select(v => new VerzeRow
         {
             IdVer = v.Id, IdDoc = idDoc, NazevPrip = d.NazevPrip, Cislo = v.Cislo, ZkrUzivVytv = v.UzivVytv, CasVytv = v.CasVytv,
@@ -99,7 +103,7 @@ public class Store
         var v = Verze.FirstOrDefault(x => x.Id == idVer);
         if (v == null)
             return new VerzeInfoResp();
-        var d = Dokumenty.First(x => x.Id == v.IdDoc);
+        var d = Dok(v.IdDoc);
         return new VerzeInfoResp
         {
             Id = v.Id, NazevPrip = d.NazevPrip, Verze = v.Cislo, CasVytv = v.CasVytv, UzivVytv = v.UzivVytv, CasZmeny = v.CasZmeny,
@@ -148,7 +152,7 @@ public class Store
             var v = m.Success ? Verze.FirstOrDefault(x => x.Id == int.Parse(m.Groups[1].Value)) : null;
             if (v != null)
             {
-                var d = Dokumenty.First(x => x.Id == v.IdDoc);
+                var d = Dok(v.IdDoc);
                 return new AddInKlientSpisSlozkaDokumentZCestyResp { IdKli = d.IdKli, IdSpi = d.IdSpi, IdSl = d.IdSl, IdDok = d.Id };
             }
         }
@@ -176,14 +180,14 @@ public class Store
     // The PDF to sign: the converted one, or the document itself when it is a PDF already.
     public byte[] PdfKonverze(Konverze k)
     {
-        var d = Dokumenty.First(x => x.Id == k.IdDoc);
-        return k.Pdf ?? (d.NazevPrip.EndsWith(".pdf", StringComparison.OrdinalIgnoreCase) ? Posledni(d.Id).Obsah : null);
+        var d = Dok(k.IdDoc);
+        return k.Pdf ?? (JePdf(d) ? Posledni(d.Id).Obsah : null);
     }
 
     // Statute references "§ <paragraph> ... <number>/<year> Sb." in the text of the document's latest version.
     public IEnumerable<AddInOdkazyNaZakonyResp> OdkazyNaZakony(int idDoc)
     {
-        var d = Dokumenty.First(x => x.Id == idDoc);
+        var d = Dok(idDoc);
         var obsah = Posledni(idDoc).Obsah;
         var text = d.NazevPrip.EndsWith(".docx", StringComparison.OrdinalIgnoreCase) ? TextDocx(obsah) : Encoding.UTF8.GetString(obsah);
         return Regex.Matches(text, @"§\s*(\d+)[^§]{0,80}?\b(\d+)\s*/\s*(\d{4})\s*Sb\.")
