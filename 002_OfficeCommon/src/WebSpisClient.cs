@@ -719,7 +719,7 @@ namespace OfficeCommon
 
             //Login
             var soud = spisBase.Login();
-            if (soud == null)
+            if (soud == null || !string.IsNullOrEmpty(soud.Err))
             {
                 wwMsg.Show("Zadané jméno a heslo nepatří žádnému uživateli WebSpisu.", "WebSpis");
                 return;

@@ -10,6 +10,7 @@ using System.IO;
 using System.Collections.ObjectModel;
 using WebSpis.Api;
 using System.Runtime.CompilerServices;
+using System.ComponentModel;
 
 namespace OfficeCommon
 {
@@ -24,6 +25,7 @@ namespace OfficeCommon
         private WebSpisClient wsc;
         private string prednastPath;
         private bool _shown;
+        private bool _rozbalujePrednast;
         public BeforeOK BeforeOK;
         private List<DokumentNeboVerzeNode> lstDokumenty;
 
@@ -41,7 +43,7 @@ namespace OfficeCommon
         /// A row in the documents tree. A document node has DocRow set and a version node has
         /// VerzeRow set; the other one stays null.
         /// </summary>
-        public class DokumentNeboVerzeNode
+        public class DokumentNeboVerzeNode : INotifyPropertyChanged
         {
             /// <summary>
             /// The checkbox is hidden by default. It is shown only in the several-documents mode.
@@ -52,10 +54,18 @@ namespace OfficeCommon
             }
             public string Popis { get; set; }
             public ObservableCollection<DokumentNeboVerzeNode> Children { get; } = new ObservableCollection<DokumentNeboVerzeNode>();
-            public bool IsChecked { get; set; }
+            private bool _isChecked;
+            public bool IsChecked { get { return _isChecked; } set { _isChecked = value; OnPropertyChanged(); } }
             public System.Windows.Visibility ZobrazitCheck { get; set; }
             public DocRow DocRow { get; set; }
             public VerzeRow VerzeRow { get; set; }
+
+            public event PropertyChangedEventHandler PropertyChanged;
+
+            private void OnPropertyChanged([CallerMemberName] string propertyName = null)
+            {
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+            }
         }
 
         #endregion
@@ -140,7 +150,9 @@ namespace OfficeCommon
                 // The preset path uses backslash-separated folder names, matched level by level
                 // from the root. For example, "A\B" selects B under A.
                 var arr = prednastPath.Split('\\');
+                _rozbalujePrednast = true;
                 var tvi = FindAndExpand(tvSlozky.Items, arr);
+                _rozbalujePrednast = false;
                 if (tvi != null)
                     tvi.IsSelected = true;
             }
@@ -257,7 +269,7 @@ namespace OfficeCommon
         private async void Slozky_Expanded(object sender, RoutedEventArgs e)
         {
             var tvi = e.Source as TreeViewItem;
-            if (tvi == null)
+            if (tvi == null || _rozbalujePrednast)
                 return;
 
             var tag = tvi.Tag;
@@ -380,8 +392,8 @@ namespace OfficeCommon
             var tviFl = col.Cast<TreeViewItem>().FirstOrDefault(n => ((string)n.Header).Equals(first, StringComparison.CurrentCultureIgnoreCase));
             if (tviFl != null)
             {
-                // Expanding raises Expanded, which loads the children asynchronously. The
-                // synchronous load below makes them available to the recursion right away.
+                // Expanded is ignored while the preset path is walked, so the synchronous load
+                // below fills the children and the selected node is not replaced later.
                 tviFl.IsExpanded = true;
                 var f = tviFl.Tag as FldrRow;
                 LoadSlozky_in(tviFl.Items, f.IdKli, f.IdSpi, f.IdSl);
