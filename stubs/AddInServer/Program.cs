@@ -92,7 +92,7 @@ Route("POST", "UlozeniVerze", (r, u) =>
 });
 Route("POST", "UlozeniNoveVerze", (r, u) =>
 {
-    var v = store.NovaVerze(Ver(r, "IdOldVer"), Bin(r, "SObsah"), u.Login, Ss.DeserializeFromString<DateTime>(P(r, "SCasVytv")).ToUniversalTime(), P(r, "LokSlozka"));
+    var v = store.NovaVerze(Ver(r, "IdOldVer"), Bin(r, "SObsah"), u.Login, Cas(r, "SCasVytv"), P(r, "LokSlozka"));
     return Results.Json(new UlozeniNoveVerzeResp { IdVerze = v.Id, CisloVerze = v.Cislo });
 });
 
