@@ -165,25 +165,44 @@ namespace OfficeCommon
             }
 
             // prejmenovat
-            foreach (var it in SOUBORY_TETO_VERZE)
+            try
             {
-                var aktSouboor = Path.Combine(dir, it);
-                var stareSouboor = Path.Combine(dir, it + ".old");
-
-                if (File.Exists(aktSouboor))
+                foreach (var it in SOUBORY_TETO_VERZE)
                 {
-                    try
+                    var aktSouboor = Path.Combine(dir, it);
+                    var stareSouboor = Path.Combine(dir, it + ".old");
+
+                    if (File.Exists(aktSouboor))
                     {
-                        File.Move(aktSouboor, stareSouboor);
-                    }
-                    catch (Exception e)
-                    {
-                        throw new ApplicationException("Chyba při přejmenování " + aktSouboor + ".", e);
+                        try
+                        {
+                            File.Move(aktSouboor, stareSouboor);
+                        }
+                        catch (Exception e)
+                        {
+                            throw new ApplicationException("Chyba při přejmenování " + aktSouboor + ".", e);
+                        }
                     }
                 }
-            }
 
-            c.Rozbaleni(r);
+                c.Rozbaleni(r);
+            }
+            catch (Exception)
+            {
+                // nepovedlo se - vratit puvodni soubory z .old
+                foreach (var it in SOUBORY_TETO_VERZE)
+                {
+                    var aktSouboor = Path.Combine(dir, it);
+                    var stareSouboor = Path.Combine(dir, it + ".old");
+
+                    if (File.Exists(stareSouboor))
+                    {
+                        File.Delete(aktSouboor);
+                        File.Move(stareSouboor, aktSouboor);
+                    }
+                }
+                throw;
+            }
 
             File.Delete(r);
 

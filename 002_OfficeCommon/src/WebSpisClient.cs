@@ -385,6 +385,8 @@ namespace OfficeCommon
             {
             }
 
+            if (priUp.ExitCode != 0)
+                throw new ApplicationException(string.Format("Chyba rozbalení aktualizace - {0} ({1})", fullPath, priUp.ExitCode));
         } //Rozbaleni()
         #endregion
 

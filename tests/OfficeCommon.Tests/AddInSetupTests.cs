@@ -51,6 +51,21 @@ namespace OfficeCommon.Tests
         }
 
         [Fact]
+        public void FailedUnpackLeavesTheOldFilesInPlace()
+        {
+            using (var srv = new AddInServer())
+            {
+                // a file where the package writes its WSDDPH folder: the package fails partway
+                var dir = InstallFolder(srv, false);
+                File.WriteAllText(Path.Combine(dir, "WSDDPH"), "x");
+                Assert.ThrowsAny<Exception>(() => Update.CheckAndUpdate(null, null));
+                Assert.Equal("stará", File.ReadAllText(Path.Combine(dir, "Word", "WebSpisWord.vsto")));
+                Assert.Equal("stará", File.ReadAllText(Path.Combine(dir, "Word", "OfficeCommon.dll")));
+                Assert.Empty(Directory.GetFiles(dir, "*.old", SearchOption.AllDirectories));
+            }
+        }
+
+        [Fact]
         public void NoUpdateWhenSwitchedOffOrSameVersion()
         {
             var data = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
