@@ -37,7 +37,7 @@ namespace OfficeCommon
 
             //Enforces the max width.  Setting SizeToContent 
             //makes the window resize with the textblock.
-            if (Width > maxWidth)
+            if (ActualWidth > maxWidth)
             {
                 // Only the height keeps following the content. For example, text laid out 1200
                 // wide is capped to 800 and wrapped, and the window grows taller instead.

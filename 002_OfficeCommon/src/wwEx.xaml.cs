@@ -20,7 +20,7 @@ namespace OfficeCommon
         protected override void OnActivated(EventArgs e)
         {
             base.OnActivated(e);
-            if (this.Width > maxWidth)
+            if (this.ActualWidth > maxWidth)
             {
                 this.SizeToContent = SizeToContent.Height;
                 this.Width = maxWidth;

@@ -35,7 +35,7 @@ namespace OfficeCommon
         {
             base.OnActivated(e);
 
-            if (this.Width > maxWidth)
+            if (this.ActualWidth > maxWidth)
             {
                 this.SizeToContent = System.Windows.SizeToContent.Height;
                 this.Width = maxWidth;
