@@ -85,7 +85,7 @@ namespace OfficeCommon
             var n = Path.GetFileNameWithoutExtension(nazevPrip);
 
 
-            var celkem = path.Length + n.Length + p.Length + 1;
+            var celkem = Combine(path, n, p).Length;
             if (celkem > 259)
             {
                 var zkrat = celkem - 259;

@@ -16,7 +16,7 @@ namespace OfficeCommon
         private static string VratWsddphExePath()
         {
             var reg = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(@"wsdd\shell\open\command", false);
-            var fullDefAppPath = reg.GetValue(null, null) as string;
+            var fullDefAppPath = reg?.GetValue(null, null) as string;
 
             if (fullDefAppPath == null)
                 return null;
@@ -31,6 +31,8 @@ namespace OfficeCommon
         public static void FnCekej(WSDDFnCekejParams pars)
         {
             var exePath = VratWsddphExePath();
+            if (exePath == null)
+                return;
             var argGuts = "wsdd:wait_doc," + pars.ToJsvEncForUrl();
             Process.Start(exePath, argGuts);
         }
@@ -51,6 +53,7 @@ namespace OfficeCommon
             var regCmd = regOpen.CreateSubKey("command", Microsoft.Win32.RegistryKeyPermissionCheck.ReadWriteSubTree);
             regCmd.SetValue(null, "\"" + Path.Combine(instDir, "wsddph.exe") + "\" \"%1\"");
             regCmd.Close();
+            regOpen.Close();
             regShell.Close();
             regDI.Close();
             reg.Close();
