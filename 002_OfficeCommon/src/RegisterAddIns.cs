@@ -27,12 +27,14 @@ namespace OfficeCommon
                 return;
             }
 
-            aKey = aKey.CreateSubKey("WebSpisOutlook");
-            aKey.SetValue("Description", "WebSpisOutlook", RegistryValueKind.String);
-            aKey.SetValue("FriendlyName", "WebSpisOutlook", RegistryValueKind.String);
-            aKey.SetValue("LoadBehavior", 3, RegistryValueKind.DWord);
-            aKey.SetValue("Manifest", "file:///" + path.Replace("\\", "/") + "/WebSpisOutlook.vsto|vstolocal", RegistryValueKind.String);
-            aKey.Close();
+            using (aKey)
+            using (var aSubKey = aKey.CreateSubKey("WebSpisOutlook"))
+            {
+                aSubKey.SetValue("Description", "WebSpisOutlook", RegistryValueKind.String);
+                aSubKey.SetValue("FriendlyName", "WebSpisOutlook", RegistryValueKind.String);
+                aSubKey.SetValue("LoadBehavior", 3, RegistryValueKind.DWord);
+                aSubKey.SetValue("Manifest", "file:///" + path.Replace("\\", "/") + "/WebSpisOutlook.vsto|vstolocal", RegistryValueKind.String);
+            }
 
             _log.Info("Zapsáno HKCU " + aRoot);
         }
@@ -60,12 +62,14 @@ namespace OfficeCommon
                 return;
             }
 
-            aKey = aKey.CreateSubKey("WebSpisWord");
-            aKey.SetValue("Description", "WebSpisWord", RegistryValueKind.String);
-            aKey.SetValue("FriendlyName", "WebSpisWord", RegistryValueKind.String);
-            aKey.SetValue("LoadBehavior", 3, RegistryValueKind.DWord);
-            aKey.SetValue("Manifest", "file:///" + path.Replace("\\", "/") + "/WebSpisWord.vsto|vstolocal", RegistryValueKind.String);
-            aKey.Close();
+            using (aKey)
+            using (var aSubKey = aKey.CreateSubKey("WebSpisWord"))
+            {
+                aSubKey.SetValue("Description", "WebSpisWord", RegistryValueKind.String);
+                aSubKey.SetValue("FriendlyName", "WebSpisWord", RegistryValueKind.String);
+                aSubKey.SetValue("LoadBehavior", 3, RegistryValueKind.DWord);
+                aSubKey.SetValue("Manifest", "file:///" + path.Replace("\\", "/") + "/WebSpisWord.vsto|vstolocal", RegistryValueKind.String);
+            }
         }
 
         public static void UnRegWord()

@@ -17,6 +17,7 @@ namespace OfficeCommon
         {
             var reg = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(@"wsdd\shell\open\command", false);
             var fullDefAppPath = reg?.GetValue(null, null) as string;
+            reg?.Close();
 
             if (fullDefAppPath == null)
                 return null;

@@ -49,6 +49,8 @@ namespace OfficeCommon
             dlg.Title = "WebSpis";
             dlg.tblkText.Text = "Na serveru WebSpis došlo k neočekávanému problému. Systém hlásí:";
             dlg.tbDetails.Text = srvrException;
+            if (owner != null)
+                new WindowInteropHelper(dlg).Owner = owner.Handle;
             dlg.ShowDialog();
         }
 

@@ -165,6 +165,7 @@ namespace OfficeCommon
                 var found = st.Certificates;
                 var valid = found.Find(X509FindType.FindByTimeValid, DateTime.Now, false);
                 var wspisCert = found.Find(X509FindType.FindByIssuerName, "WebSpis CA", false);
+                st.Close();
 
                 var sel = X509Certificate2UI.SelectFromCollection(wspisCert, "Výběr certifikátu", "Vyberte certifikát pro přihlašování do WebSpisu", X509SelectionFlag.SingleSelection);
                 if (sel.Count > 0)

@@ -21,6 +21,7 @@ namespace OfficeCommon
     {
         private static ILog _log = Logging.GetLogger(typeof(wwVybDokNeboFldr));
         private SynchronizationContext _synchronizationContext;
+        private int posledniNacteniDokumentu;
         private TypyVyberu typVyberu;
         private WebSpisClient wsc;
         private string prednastPath;
@@ -302,12 +303,16 @@ namespace OfficeCommon
         /// </summary>
         private Task LoadDokumenty(int idKli, int idSpi, int idSl)
         {
+            var cisloNacteni = ++posledniNacteniDokumentu;
             return Task.Run(() =>
             {
                 var dokumenty = wsc.Dokumenty(idKli, idSpi, idSl);
 
                 _synchronizationContext.Post(o =>
                 {
+                    // Only the last load started, for the folder now selected, fills the list.
+                    if (cisloNacteni != posledniNacteniDokumentu)
+                        return;
                     lstDokumenty = new List<DokumentNeboVerzeNode>();
                     
                     foreach (var dokument in dokumenty)
