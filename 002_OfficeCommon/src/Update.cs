@@ -104,8 +104,7 @@ namespace OfficeCommon
                 return;
 
             var c = new WebSpisClient(mSett.Url, uSett.Login, PwdHash.Get(uSett.Pwd), uSett.CertThumbprint);
-            var se = c.ChceckConnection();
-            if (!se)
+            if (!c.ChceckConnection())
                 return;
 
             var serverVer = c.VerzeOffice();
@@ -117,23 +116,23 @@ namespace OfficeCommon
                 updateStart();
 
             // stahne zip soubor s novou verzi
-            var r = c.StazeniOffice(serverVer);
+            var pathOffice = c.StazeniOffice(serverVer);
 
             // v tomto adresari je addin.
-            var dir = Path.GetDirectoryName(r);
+            var dir = Path.GetDirectoryName(pathOffice);
 
             // * u WS soboru se přidá .old za název souboru
 
             // jestlize soubor existuji a je otevrene "zamknute" vyhazuji vyjimku a cely restart
             foreach (var it in SOUBORY_TETO_VERZE)
             {
-                var aktSouboor = Path.Combine(dir, it + ".old");
+                var aktSoubor = Path.Combine(dir, it + ".old");
 
-                if (File.Exists(aktSouboor))
+                if (File.Exists(aktSoubor))
                 {
                     try
                     {
-                        using (var f = File.OpenWrite(aktSouboor))
+                        using (var f = File.OpenWrite(aktSoubor))
                         {
                             f.Close();
                         }
@@ -141,7 +140,7 @@ namespace OfficeCommon
                     catch (Exception)
                     {
                         // IOException není dostatečný kvůli různých jazykových verzí
-                        throw new OldFileInUseException(aktSouboor);
+                        throw new OldFileInUseException(aktSoubor);
                     }
                 }
             }
@@ -169,42 +168,42 @@ namespace OfficeCommon
             {
                 foreach (var it in SOUBORY_TETO_VERZE)
                 {
-                    var aktSouboor = Path.Combine(dir, it);
-                    var stareSouboor = Path.Combine(dir, it + ".old");
+                    var aktSoubor = Path.Combine(dir, it);
+                    var starySoubor = Path.Combine(dir, it + ".old");
 
-                    if (File.Exists(aktSouboor))
+                    if (File.Exists(aktSoubor))
                     {
                         try
                         {
-                            File.Move(aktSouboor, stareSouboor);
+                            File.Move(aktSoubor, starySoubor);
                         }
                         catch (Exception e)
                         {
-                            throw new ApplicationException("Chyba při přejmenování " + aktSouboor + ".", e);
+                            throw new ApplicationException("Chyba při přejmenování " + aktSoubor + ".", e);
                         }
                     }
                 }
 
-                c.Rozbaleni(r);
+                c.Rozbaleni(pathOffice);
             }
             catch (Exception)
             {
                 // nepovedlo se - vratit puvodni soubory z .old
                 foreach (var it in SOUBORY_TETO_VERZE)
                 {
-                    var aktSouboor = Path.Combine(dir, it);
-                    var stareSouboor = Path.Combine(dir, it + ".old");
+                    var aktSoubor = Path.Combine(dir, it);
+                    var starySoubor = Path.Combine(dir, it + ".old");
 
-                    if (File.Exists(stareSouboor))
+                    if (File.Exists(starySoubor))
                     {
-                        File.Delete(aktSouboor);
-                        File.Move(stareSouboor, aktSouboor);
+                        File.Delete(aktSoubor);
+                        File.Move(starySoubor, aktSoubor);
                     }
                 }
                 throw;
             }
 
-            File.Delete(r);
+            File.Delete(pathOffice);
 
 
             // * po uspěšném načtení se stará verze odstraní

@@ -148,8 +148,7 @@ namespace OfficeCommon
 
         private static void CleanLocalDocs_int(WebSpisClient wsc, IWin32Window parent)
         {
-            var chceckConnection = wsc.ChceckConnection();
-            if (!chceckConnection)
+            if (!wsc.ChceckConnection())
                 return;
 
             var dirOtevrenychVerzi = DocPathHelper.GetDirOtevrenychVerzi();
