@@ -60,9 +60,9 @@ namespace OfficeCommon
             var jp = new List<Tuple<string, int>>();
             foreach (var d in allDir)
             {
-                var sCelkem = d.Name.Substring(2);
+                var sIdVer = d.Name.Substring(2);
                 int idVer;
-                if (int.TryParse(sCelkem, out idVer))
+                if (int.TryParse(sIdVer, out idVer))
                     jp.Add(Tuple.Create(d.FullName, idVer));
                 else
                     continue;

@@ -64,8 +64,7 @@ namespace OfficeCommon
             var serializer = new XmlSerializer(typeof(UserSettings));
             using (var f = File.OpenRead(path))
             {
-                var o = serializer.Deserialize(f);
-                return (UserSettings)o;
+                return (UserSettings)serializer.Deserialize(f);
             }
         }
 
@@ -81,8 +80,7 @@ namespace OfficeCommon
             var serializer = new XmlSerializer(typeof(MachineSettings));
             using (var f = File.OpenRead(path))
             {
-                var o = serializer.Deserialize(f);
-                return (MachineSettings)o;
+                return (MachineSettings)serializer.Deserialize(f);
             }
         }
     }

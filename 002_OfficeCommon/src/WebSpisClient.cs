@@ -720,8 +720,8 @@ namespace OfficeCommon
             var spisBase = new WebSpisClient(settings.Url, user.Login, PwdHash.Get(user.Pwd), user.CertThumbprint);
 
             //Login
-            var soud = spisBase.Login();
-            if (soud == null || !string.IsNullOrEmpty(soud.Err))
+            var loginResp = spisBase.Login();
+            if (loginResp == null || !string.IsNullOrEmpty(loginResp.Err))
             {
                 wwMsg.Show("Zadané jméno a heslo nepatří žádnému uživateli WebSpisu.", "WebSpis");
                 return;

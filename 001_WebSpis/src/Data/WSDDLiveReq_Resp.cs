@@ -13,7 +13,7 @@ namespace WebSpis.Data
 
 		public WSDDLiveReq()
 		{
-			SessionId = (Login = string.Empty);
+			SessionId = Login = string.Empty;
 			Verze = new Version("0.0.0.0");
 		}
 
