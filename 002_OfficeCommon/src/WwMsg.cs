@@ -187,7 +187,7 @@ namespace OfficeCommon
             lblKlient.Content = s;
         }
 
-        private void bt1_Click(object sender, RoutedEventArgs e)
+        private void btOK_Click(object sender, RoutedEventArgs e)
         {
             Close();
         }

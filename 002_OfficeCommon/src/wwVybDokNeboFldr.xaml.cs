@@ -93,19 +93,19 @@ namespace OfficeCommon
                     lblNadpis.Content = "Výběr složky";
                     lblNazevDokumentu.Visibility = System.Windows.Visibility.Collapsed;
                     tbNazevDokumentu.Visibility = System.Windows.Visibility.Collapsed;
-                    rect1.Visibility = System.Windows.Visibility.Collapsed;
+                    rectNazevDokumentu.Visibility = System.Windows.Visibility.Collapsed;
                     break;
                 case TypyVyberu.VyberJednohoDokumentu:
                     lblNadpis.Content = "Výběr dokumentu";
                     lblNazevDokumentu.Visibility = System.Windows.Visibility.Collapsed;
                     tbNazevDokumentu.Visibility = System.Windows.Visibility.Collapsed;
-                    rect1.Visibility = System.Windows.Visibility.Collapsed;
+                    rectNazevDokumentu.Visibility = System.Windows.Visibility.Collapsed;
                     break;
                 case TypyVyberu.VyberVicDokumentu:
                     lblNadpis.Content = "Výběr dokumentů";
                     lblNazevDokumentu.Visibility = System.Windows.Visibility.Collapsed;
                     tbNazevDokumentu.Visibility = System.Windows.Visibility.Collapsed;
-                    rect1.Visibility = System.Windows.Visibility.Collapsed;
+                    rectNazevDokumentu.Visibility = System.Windows.Visibility.Collapsed;
                     break;
                 case TypyVyberu.VyberProUlozeniDokumentu:
                     lblNadpis.Content = "Výběr složky pro uložení dokumentu";
@@ -273,8 +273,7 @@ namespace OfficeCommon
             if (tvi == null || _rozbalujePrednast)
                 return;
 
-            var tag = tvi.Tag;
-            var row = tag as FldrRow;
+            var row = tvi.Tag as FldrRow;
             if (row != null)
                 await LoadSlozky(tvi.Items, row.IdKli, row.IdSpi, row.IdSl);
         }
@@ -289,8 +288,7 @@ namespace OfficeCommon
             if (tvi == null)
                 return;
 
-            var tag = tvi.Tag;
-            var row = tag as FldrRow;
+            var row = tvi.Tag as FldrRow;
             if (row != null)
                 await LoadDokumenty(row.IdKli, row.IdSpi, row.IdSl);
 
