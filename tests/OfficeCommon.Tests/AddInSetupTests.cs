@@ -135,6 +135,7 @@ namespace OfficeCommon.Tests
                 finally
                 {
                     p.Kill();
+                    p.WaitForExit();
                 }
             }
         }
