@@ -157,7 +157,7 @@ Route("GET", "KonverzeVybCert", (r, u) =>
 {
     store.CertPary.Add(new CertPar
     {
-        IdKonverzeCertifikat = store.CertPary.Select(c => c.IdKonverzeCertifikat).DefaultIfEmpty(0).Max() + 1, Login = u.Login, Vydavatel = P(r, "vydavatel"),
+        IdKonverzeCertifikat = Store.NoveId(store.CertPary, c => c.IdKonverzeCertifikat), Login = u.Login, Vydavatel = P(r, "vydavatel"),
         KvalifikovanyCN = P(r, "kvalifikovanyCN"), KvalifikovanyTP = P(r, "kvalifikovanyTP"), KomercniCN = P(r, "komercniCN"), KomercniTP = P(r, "komercniTP"),
         CpLogin = P(r, "cpLogin"), CpPwd = P(r, "cpPwd"),
     });

@@ -54,7 +54,7 @@ public class Store
     public static Store Load(string path) =>
         JsonSerializer.Deserialize<Store>(File.ReadAllText(path), new JsonSerializerOptions { Converters = { new System.Text.Json.Serialization.JsonStringEnumConverter() } });
 
-    static int NoveId<T>(IEnumerable<T> l, Func<T, int> id) => l.Select(id).DefaultIfEmpty(0).Max() + 1;
+    public static int NoveId<T>(IEnumerable<T> l, Func<T, int> id) => l.Select(id).DefaultIfEmpty(0).Max() + 1;
 
     public Uzivatel Prihlas(string login, string pwdHash, string thumbprint) =>
         Uzivatele.FirstOrDefault(u => string.Equals(u.Login, login, StringComparison.OrdinalIgnoreCase) &&
