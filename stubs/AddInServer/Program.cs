@@ -124,10 +124,11 @@ Route("GET", "Kal", (r, u) =>
     DateTime od = Cas(r, "sdOd"), @do = Cas(r, "sdDo");
     return Results.Json(store.Kalendar.Where(k => k.Login == u.Login && k.CasOd < @do && k.CasDo > od).ToList<AddInKalResp>());
 });
-Route("GET", "One", (r, u) => Results.Json<AddInKalResp>(store.Kalendar.First(k => k.Login == u.Login && k.Id == I(r, "id"))));
+Udalost Termin(HttpRequest r, Uzivatel u) => store.Kalendar.First(k => k.Login == u.Login && k.Id == I(r, "id"));
+Route("GET", "One", (r, u) => Results.Json<AddInKalResp>(Termin(r, u)));
 Route("GET", "CreateKalendar", (r, u) =>
     Results.Json(store.NovaSchuzka(u.Login, Cas(r, "sdOd"), Cas(r, "sdDo"), P(r, "predmet"), P(r, "popis"), P(r, "misto"), I(r, "spis")).Id));
-Route("GET", "EditTermLink", (r, u) => Results.Json(P(r, "baseUrl") + "Kalendar/Udalost/" + store.Kalendar.First(k => k.Login == u.Login && k.Id == I(r, "id")).Id));
+Route("GET", "EditTermLink", (r, u) => Results.Json(P(r, "baseUrl") + "Kalendar/Udalost/" + Termin(r, u).Id));
 
 // E-mail
 Route("GET", "ACSpisu", (r, u) =>
